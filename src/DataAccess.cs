@@ -1,0 +1,110 @@
+using System;
+using System.Data;
+using System.Configuration;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Data.OleDb;
+
+namespace jiazheng
+{
+    public class DataAccess : System.Web.UI.Page
+    {
+        public OleDbConnection Connection;
+        public OleDbCommand cmd;
+        public DataAccess()
+        {
+            Connection = new OleDbConnection(System.Configuration.ConfigurationManager.ConnectionStrings["jiazxx"].ConnectionString);
+            Connection.Open();
+
+
+        }//构造函数
+        public void close()
+        {
+            Connection.Close();
+        }
+        public OleDbDataReader GetdataReader(string str)
+        {
+            cmd = new OleDbCommand(str, Connection);
+
+            OleDbDataReader objdatareader = cmd.ExecuteReader();
+            return objdatareader;
+        }
+        public OleDbDataReader GetdataReader(string str, params object[] values)
+        {
+            cmd = new OleDbCommand(str, Connection);
+            addparameters(values);
+            OleDbDataReader objdatareader = cmd.ExecuteReader();
+            return objdatareader;
+        }
+        public OleDbDataReader QueryUser(string str, string tt, string dd)
+        {
+            cmd = new OleDbCommand(str, Connection);
+            cmd.Parameters.Add("@aname", OleDbType.VarChar, 50).Value = tt.ToString().Trim();
+            cmd.Parameters.Add("@apwd", OleDbType.VarChar, 50).Value = dd.ToString().Trim();
+            OleDbDataReader objdatareader = cmd.ExecuteReader();
+            return objdatareader;
+        }
+
+
+
+        public int ExecuteUpdate(string str)
+        {
+            cmd = new OleDbCommand(str, Connection);
+            return cmd.ExecuteNonQuery();
+        }
+        public int ExecuteUpdate(string str, params object[] values)
+        {
+            cmd = new OleDbCommand(str, Connection);
+            addparameters(values);
+            return cmd.ExecuteNonQuery();
+        }
+        private void addparameters(object[] values)
+        {
+            foreach (object value in values)
+            {
+                cmd.Parameters.AddWithValue("?", value ?? DBNull.Value);
+            }
+        }
+        public DataSet getdateset(string str)
+        {
+            OleDbDataAdapter dt = new OleDbDataAdapter(str, Connection);
+            DataSet ds = new DataSet();
+            dt.Fill(ds);
+            return ds;
+        }
+        public void showfypage(string strsql, Label lb1, Label lb2, LinkButton lk1, LinkButton lk2, LinkButton lk3, LinkButton lk4, DataList dl1, int pagesize)
+        {
+            int dqy = Convert.ToInt32(lb2.Text);//当前显示的页码
+            OleDbDataAdapter dt = new OleDbDataAdapter(strsql, Connection);
+            DataSet ds = new DataSet();
+            dt.Fill(ds);
+            PagedDataSource ps = new PagedDataSource();
+            ps.DataSource = ds.Tables[0].DefaultView;
+            ps.AllowPaging = true;
+            ps.PageSize = pagesize;
+            ps.CurrentPageIndex = dqy - 1;
+            lk1.Enabled = true;
+            lk2.Enabled = true;
+            lk3.Enabled = true;
+            lk4.Enabled = true;
+            if (dqy == 1)//当前页如果是第一页，则不能单击首页和上一页
+            {
+                lk1.Enabled = false;
+                lk2.Enabled = false;
+            }
+            if (dqy == ps.PageCount)//如果是最后一页，则不能单击下一页和末页。
+            {
+                lk3.Enabled = false;
+                lk4.Enabled = false;
+            }
+            lb1.Text = ps.PageCount.ToString();//总页数显示在总页数的Label控件上。
+            dl1.DataSource = ps;
+            dl1.DataBind();
+        }
+
+    }
+}

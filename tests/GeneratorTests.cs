@@ -22,7 +22,7 @@ public class GeneratorTests : IClassFixture<Site>
         browser.Get("/admin/ArticleGeneratorPage.aspx");
     }
 
-    string Click(string category, params (string, string?)[] fields) =>
+    string Click(string category, params (string, string)[] fields) =>
         browser.Post(fields.Append(("DropDownList1", category)).ToArray());
 
     string[] Written() =>

@@ -84,7 +84,7 @@ public sealed class Browser
         return Html = http.GetStringAsync(url).Result;
     }
 
-    public string Post(params (string Name, string? Value)[] given)
+    public string Post(params (string Name, string Value)[] given)
     {
         var form = new Dictionary<string, string>();
         foreach (Match input in Regex.Matches(Html, @"<input ([^>]*)>"))
@@ -101,7 +101,7 @@ public sealed class Browser
             form[Attributes(select.Groups[1].Value)["name"]] = (options.FirstOrDefault(o => o.ContainsKey("selected")) ?? options[0])["value"];
         }
         foreach (var (name, value) in given)
-            if (value == null) form.Remove(name); else form[name] = value;
+            form[name] = value;
         url = new Uri(url, WebUtility.HtmlDecode(Regex.Match(Html, @"<form [^>]*action=""([^""]*)""").Groups[1].Value));
         var reply = http.PostAsync(url, new FormUrlEncodedContent(form)).Result;
         return Html = reply.Content.ReadAsStringAsync().Result;

@@ -8,6 +8,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Data.OleDb;
+using System.Security.Cryptography;
 
 namespace jiazheng
 {
@@ -25,6 +26,22 @@ namespace jiazheng
         public void close()
         {
             Connection.Close();
+        }
+        public static string jiami(string pwd)//密码加盐哈希后保存，格式为 盐:哈希
+        {
+            byte[] salt = new byte[16];
+            new RNGCryptoServiceProvider().GetBytes(salt);
+            return jiami(pwd, salt);
+        }
+        private static string jiami(string pwd, byte[] salt)
+        {
+            Rfc2898DeriveBytes pbkdf2 = new Rfc2898DeriveBytes(pwd, salt, 100000, HashAlgorithmName.SHA256);
+            return Convert.ToBase64String(salt) + ":" + Convert.ToBase64String(pbkdf2.GetBytes(32));
+        }
+        public static bool yanzheng(string pwd, string npwd)//用保存的盐重算哈希来核对密码
+        {
+            string[] s = npwd.Split(':');
+            return s.Length == 2 && jiami(pwd, Convert.FromBase64String(s[0])) == npwd;
         }
         public OleDbDataReader GetdataReader(string str)
         {

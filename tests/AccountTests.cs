@@ -30,6 +30,7 @@ public class AccountTests : IClassFixture<Site>
     public void PasswordChangesOnlyWithTheOldOne()
     {
         var browser = new Browser(site);
+        var seeded = site.Sql("select npwd from adminlog");
         browser.Login();
         browser.Get("/admin/mima.aspx");
         Assert.Contains("alert('更新失败')", browser.Post(("TextBox1", "wrong"), ("TextBox2", "new2"), ("TextBox3", "new2"), ("Button1", "修改")));
@@ -39,7 +40,8 @@ public class AccountTests : IClassFixture<Site>
         {
             Assert.Contains("输入的用户或密码错误", new Browser(site).Login());
             Assert.Contains("登录成功", new Browser(site).Login(password: "new2"));
+            Assert.DoesNotContain("new2", site.Sql("select npwd from adminlog"));
         }
-        finally { site.Sql("update adminlog set npwd='admin'"); }
+        finally { site.Sql($"update adminlog set npwd='{seeded}'"); }
     }
 }

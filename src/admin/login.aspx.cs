@@ -42,8 +42,8 @@ namespace jiazheng.admin
             if (TextBox3.Text == Label1.Text)
             {
                 DataAccess mydb = new DataAccess();
-                OleDbDataReader datt = mydb.QueryUser("select * from adminlog where name=@aname and npwd=@apwd", TextBox1.Text, TextBox2.Text);
-                if (datt.Read())
+                OleDbDataReader datt = mydb.GetdataReader("select * from adminlog where name=?", TextBox1.Text.Trim());
+                if (datt.Read() && DataAccess.yanzheng(TextBox2.Text.Trim(), datt["npwd"].ToString()))
                 {
                     Session["admin"] = datt["name"].ToString();
                     datt.Close();

@@ -34,11 +34,11 @@ namespace jiazheng.admin
         protected void Button1_Click(object sender, EventArgs e)
         {
             DataAccess mydb = new DataAccess();
-            OleDbDataReader datt = mydb.GetdataReader("select * from adminlog where name=? and npwd=?", Session["admin"].ToString(), TextBox1.Text);
-            if (datt.Read())
+            OleDbDataReader datt = mydb.GetdataReader("select * from adminlog where name=?", Session["admin"].ToString());
+            if (datt.Read() && DataAccess.yanzheng(TextBox1.Text, datt["npwd"].ToString()))
             {
                 datt.Close();
-                int i = mydb.ExecuteUpdate("update adminlog set npwd=? where name=?", TextBox2.Text, Session["admin"].ToString());
+                int i = mydb.ExecuteUpdate("update adminlog set npwd=? where name=?", DataAccess.jiami(TextBox2.Text), Session["admin"].ToString());
                 if (i > 0)
                 {
                     Response.Write("<script language='javascript'>alert('更新成功');window.location.href='mima.aspx';</script>");

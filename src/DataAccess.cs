@@ -20,6 +20,7 @@ namespace jiazheng
         {
             Connection = new OleDbConnection(System.Configuration.ConfigurationManager.ConnectionStrings["jiazxx"].ConnectionString);
             Connection.Open();
+            HttpContext.Current.Items[this] = Connection;//页面没有关闭的连接在请求结束时由Global关闭
 
 
         }//构造函数

@@ -41,6 +41,15 @@ public class GeneratorTests : IClassFixture<Site>
         Assert.Contains("<a href=/jiazheng/jzzs-1.htm>家政知识</a>", page);
         Assert.Matches(@"发布时间：[\d/.-]*2026", page);
         Assert.Equal(3, Regex.Matches(page, @"<li><a href=7[678]\.htm target=_blank>知识\d</a></li>").Count);
+
+        var bad = site.Sql("insert into article(title,leibie,sj) values('无日期','家政知识',''); select last_insert_rowid();");
+        try
+        {
+            Assert.DoesNotContain("更新成功", Click("jzzs", ("Button1", "生成全部内容页")));
+            // The failed batch leaves no reader or connection open to lock the database.
+            Assert.Equal("1", site.Sql($"update article set ms='ms' where id={bad}; select changes();"));
+        }
+        finally { site.Sql($"delete from article where id={bad}"); }
     }
 
     [Fact]

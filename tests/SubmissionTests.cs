@@ -52,6 +52,16 @@ public class SubmissionTests : IClassFixture<Site>
         Assert.Equal("0", site.Sql($"select count(*) from flls where id={id}"));
         Assert.Equal("家政知识|<p>审核内容</p>", site.Sql("select leibie,neirong from article where title='待审核'"));
 
+        id = Add("存不进");
+        site.Sql("create trigger shibai before insert on article begin select raise(abort, 'full'); end");
+        try
+        {
+            browser.Get("/admin/flsh.aspx?id=" + id);
+            Assert.DoesNotContain("审核成功", browser.Post(("Button1", "审核通过")));
+            Assert.Equal("1", site.Sql($"select count(*) from flls where id={id}"));
+        }
+        finally { site.Sql("drop trigger shibai"); }
+
         id = Add("不通过");
         browser.Get("/admin/flsh.aspx?id=" + id);
         Assert.Contains("alert('删除成功')", browser.Post(("Button2", "删除")));

@@ -65,8 +65,8 @@ namespace jiazheng.admin
         }
         protected void Button1_Click(object sender, EventArgs e)
         {
-            int j = mydb.ExecuteUpdate("delete from flls where id=" + Convert.ToInt32(Request["id"]));
             int i = mydb.ExecuteUpdate("insert into article(title,leibie,neirong,ms,gjz) values(?,?,?,?,?)", TextBox1.Text, DropDownList1.SelectedItem.Text, Editor1.Text, TextBox2.Text, TextBox3.Text);
+            int j = mydb.ExecuteUpdate("delete from flls where id=" + Convert.ToInt32(Request["id"]));
             if (j>0&&i > 0)
             {
                 Response.Write("<script language='javascript'>alert('审核成功');window.location.href='flls.aspx';</script>");

@@ -104,7 +104,11 @@ namespace jiazheng.admin
         }
         protected void CustomValidator1_ServerValidate(object source, ServerValidateEventArgs args)
         {
-            if (this.ViewState["tid"].ToString() == TextBox5.Text)
+            if (this.ViewState["tid"] == null)//没有这条单页
+            {
+                args.IsValid = false;
+            }
+            else if (this.ViewState["tid"].ToString() == TextBox5.Text)
             {
                 DataAccess mydb = new DataAccess();
                 OleDbDataReader datt = mydb.GetdataReader("select * from dxx where tid=?", TextBox5.Text);

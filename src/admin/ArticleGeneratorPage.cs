@@ -89,10 +89,10 @@ namespace jiazheng.admin
         }
 
         /// <summary>
-        /// Returns up to 10 links from the selected category. Each href is a bare id.htm because
-        /// detail pages live in the same jiazheng folder.
+        /// Returns the related links of a detail page: up to 10 random articles of the selected
+        /// category. Each href is a bare id.htm because detail pages live in the same jiazheng folder.
         /// </summary>
-        public string BuildCategoryListHtml()
+        public string BuildRelatedLinks()
         {
             string xgxxg;
             xgxxg = "";
@@ -109,7 +109,7 @@ namespace jiazheng.admin
             return xgxxg;
         }
 
-        private int cotger()
+        private int GetCategoryCount()
         {
             int coG;
             DataAccess coE;
@@ -137,7 +137,7 @@ namespace jiazheng.admin
         protected void Button2_Click(object sender, EventArgs e)
         {
             int xrfy;
-            xrfy = cotger();
+            xrfy = GetCategoryCount();
             string qzwj;
             qzwj = DropDownList1.SelectedValue.ToString();
             int pageCount;
@@ -229,7 +229,7 @@ namespace jiazheng.admin
             {
                 // The related list is fetched again for each article, so each page gets its own
                 // query result.
-                xxu = BuildCategoryListHtml();
+                xxu = BuildRelatedLinks();
                 scjtyfull(xrd["id"].ToString(), xrd["title"].ToString(), xrd["ms"].ToString(), xrd["neirong"].ToString(), xxu, leixing, xrd["sj"].ToString(), xrd["gjz"].ToString());
                 xxu = "";
             }
@@ -336,7 +336,7 @@ namespace jiazheng.admin
             leixing = "<a href=/jiazheng/" + DropDownList1.SelectedValue.ToString() + "-1.htm>" + DropDownList1.SelectedItem.Text + "</a>";
             while (sss.Read())
             {
-                xxu = BuildCategoryListHtml();
+                xxu = BuildRelatedLinks();
                 scjtyfull(sss["id"].ToString(), sss["title"].ToString(), sss["ms"].ToString(), sss["neirong"].ToString(), xxu, leixing, sss["sj"].ToString(), sss["gjz"].ToString());
                 xxu = "";
             }
@@ -355,7 +355,7 @@ namespace jiazheng.admin
             leixing = "<a href=/jiazheng/" + DropDownList1.SelectedValue.ToString() + "-1.htm>" + DropDownList1.SelectedItem.Text + "</a>";
             while (sss.Read())
             {
-                xxu = BuildCategoryListHtml();
+                xxu = BuildRelatedLinks();
                 scjtyfull(sss["id"].ToString(), sss["title"].ToString(), sss["ms"].ToString(), sss["neirong"].ToString(), xxu, leixing, sss["sj"].ToString(), sss["gjz"].ToString());
                 xxu = "";
             }

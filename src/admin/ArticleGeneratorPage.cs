@@ -96,38 +96,38 @@ namespace jiazheng.admin
         {
             string xgxxg;
             xgxxg = "";
-            DataAccess xgxxgE;
-            xgxxgE = new DataAccess();
+            DataAccess mydb;
+            mydb = new DataAccess();
             OleDbDataReader xgxxdr;
-            xgxxdr = xgxxgE.GetdataReader("select top 10 * from article where leibie='" + EscapeSql(DropDownList1.SelectedItem.Text.ToString()) + "' order by rnd(id)");
+            xgxxdr = mydb.GetdataReader("select top 10 * from article where leibie='" + EscapeSql(DropDownList1.SelectedItem.Text.ToString()) + "' order by rnd(id)");
             while (xgxxdr.Read())
             {
                 xgxxg = xgxxg + "<li><a href=" + xgxxdr["id"].ToString() + ".htm target=_blank>" + xgxxdr["title"].ToString() + "</a></li>";
             }
             xgxxdr.Close();
-            xgxxgE.close();
+            mydb.close();
             return xgxxg;
         }
 
         private int GetCategoryCount()
         {
-            int coG;
-            DataAccess coE;
-            coE = new DataAccess();
+            int co;
+            DataAccess mydb;
+            mydb = new DataAccess();
             OleDbDataReader cor;
             // A category with no rows gives 0, never an exception.
-            cor = coE.GetdataReader("select count(*) as co from article where leibie='" + EscapeSql(DropDownList1.SelectedItem.Text.ToString()) + "'");
+            cor = mydb.GetdataReader("select count(*) as co from article where leibie='" + EscapeSql(DropDownList1.SelectedItem.Text.ToString()) + "'");
             if (cor.Read() == true)
             {
-                coG = int.Parse(cor["co"].ToString());
+                co = int.Parse(cor["co"].ToString());
             }
             else
             {
-                coG = 0;
+                co = 0;
             }
             cor.Close();
-            coE.close();
-            return coG;
+            mydb.close();
+            return co;
         }
 
         /// <summary>
@@ -141,10 +141,10 @@ namespace jiazheng.admin
             string qzwj;
             qzwj = DropDownList1.SelectedValue.ToString();
             int pageCount;
-            DataAccess DBDB;
+            DataAccess mydb;
             DataSet ds;
-            DBDB = new DataAccess();
-            ds = DBDB.getdateset("select * from article where leibie='" + EscapeSql(DropDownList1.SelectedItem.Text.ToString()) + "' order by id desc");
+            mydb = new DataAccess();
+            ds = mydb.getdateset("select * from article where leibie='" + EscapeSql(DropDownList1.SelectedItem.Text.ToString()) + "' order by id desc");
             PagedDataSource pds = new PagedDataSource();
             pds.DataSource = ds.Tables[0].DefaultView;
             pds.AllowPaging = true;
@@ -206,10 +206,10 @@ namespace jiazheng.admin
                 write.Write(strfully);
                 write.Flush();
                 write.Close();
-                DBDB.close();
+                mydb.close();
                 GridView1.Visible = false;
             }
-            DBDB.close();
+            mydb.close();
             Response.Write("<script language='javascript'>alert('更新成功');</script>");
         }
 
@@ -218,10 +218,10 @@ namespace jiazheng.admin
         /// </summary>
         protected void Button1_Click(object sender, EventArgs e)
         {
-            DataAccess xeE;
-            xeE = new DataAccess();
+            DataAccess mydb;
+            mydb = new DataAccess();
             OleDbDataReader xrd;
-            xrd = xeE.GetdataReader("select * from article where leibie='" + EscapeSql(DropDownList1.SelectedItem.Text.ToString()) + "' order by id desc");
+            xrd = mydb.GetdataReader("select * from article where leibie='" + EscapeSql(DropDownList1.SelectedItem.Text.ToString()) + "' order by id desc");
             string leixing;
             string xxu;
             leixing = "<a href=/jiazheng/" + DropDownList1.SelectedValue.ToString() + "-1.htm>" + DropDownList1.SelectedItem.Text + "</a>";
@@ -234,7 +234,7 @@ namespace jiazheng.admin
                 xxu = "";
             }
             xrd.Close();
-            xeE.close();
+            mydb.close();
             Response.Write("<script language='javascript'>alert('更新成功');</script>");
         }
 
@@ -242,39 +242,39 @@ namespace jiazheng.admin
         /// Top 10 titles of one category, cut to 15 characters. Hrefs start with jiazheng/ because
         /// they go into the site-root index.htm.
         /// </summary>
-        public string GetRecentTitlesHtml(string strdd)
+        public string GetRecentTitlesHtml(string leibie)
         {
-            DataAccess zxE;
-            zxE = new DataAccess();
+            DataAccess mydb;
+            mydb = new DataAccess();
             string zxxxle = "";
             OleDbDataReader zxdr;
 
-            zxdr = zxE.GetdataReader("select top 10 * from article where leibie='" + EscapeSql(strdd) + "' order by id desc");
+            zxdr = mydb.GetdataReader("select top 10 * from article where leibie='" + EscapeSql(leibie) + "' order by id desc");
             while (zxdr.Read())
             {
                 zxxxle = zxxxle + "<li><a href=jiazheng/" + zxdr["id"].ToString() + ".htm target=_blank>" + substr(zxdr["title"].ToString(), 15) + "</A></li>";
             }
             zxdr.Close();
-            zxE.close();
+            mydb.close();
             return zxxxle;
         }
 
         public string GetLatestArticlesHtml()
         {
-            DataAccess flE;
-            flE = new DataAccess();
+            DataAccess mydb;
+            mydb = new DataAccess();
             string flxxe = "";
             OleDbDataReader fldr;
 
             // The two categories excluded here already get their own lists on the home page.
             // Titles are cut to 21 characters.
-            fldr = flE.GetdataReader("select top 30 * from article where leibie not in('家政资讯','家政知识') order by id desc");
+            fldr = mydb.GetdataReader("select top 30 * from article where leibie not in('家政资讯','家政知识') order by id desc");
             while (fldr.Read())
             {
                 flxxe = flxxe + "<li><span>" + DateTime.Parse(fldr["sj"].ToString()).ToShortDateString() + "</span><a href=jiazheng/" + fldr["id"].ToString() + ".htm target=_blank>" + substr(fldr["title"].ToString(), 21) + "</A></li>";
             }
             fldr.Close();
-            flE.close();
+            mydb.close();
             return flxxe;
         }
 
@@ -330,37 +330,37 @@ namespace jiazheng.admin
             // int.Parse throws on non-numeric input. Only a number reaches the unquoted TOP
             // clause.
             int sns = int.Parse(TextBox1.Text);
-            DataAccess ss = new DataAccess();
-            OleDbDataReader sss = ss.GetdataReader("select top " + sns + " * from article where leibie='" + EscapeSql(DropDownList1.SelectedItem.Text.ToString()) + "' order by id desc");
+            DataAccess mydb = new DataAccess();
+            OleDbDataReader xrd = mydb.GetdataReader("select top " + sns + " * from article where leibie='" + EscapeSql(DropDownList1.SelectedItem.Text.ToString()) + "' order by id desc");
             string leixing, xxu;
             leixing = "<a href=/jiazheng/" + DropDownList1.SelectedValue.ToString() + "-1.htm>" + DropDownList1.SelectedItem.Text + "</a>";
-            while (sss.Read())
+            while (xrd.Read())
             {
                 xxu = BuildRelatedLinks();
-                scjtyfull(sss["id"].ToString(), sss["title"].ToString(), sss["ms"].ToString(), sss["neirong"].ToString(), xxu, leixing, sss["sj"].ToString(), sss["gjz"].ToString());
+                scjtyfull(xrd["id"].ToString(), xrd["title"].ToString(), xrd["ms"].ToString(), xrd["neirong"].ToString(), xxu, leixing, xrd["sj"].ToString(), xrd["gjz"].ToString());
                 xxu = "";
             }
-            sss.Close();
-            ss.close();
+            xrd.Close();
+            mydb.close();
             Response.Write("<script language='javascript'>alert('更新成功');</script>");
         }
 
         protected void Button5_Click(object sender, EventArgs e)
         {
-            DataAccess ss = new DataAccess();
+            DataAccess mydb = new DataAccess();
             // BETWEEN includes both ends of the id range. Both bounds are parsed to int before
             // being concatenated.
-            OleDbDataReader sss = ss.GetdataReader("select * from article where leibie='" + EscapeSql(DropDownList1.SelectedItem.Text.ToString()) + "' and id between " + int.Parse(TextBox2.Text) + " and " + int.Parse(TextBox3.Text));
+            OleDbDataReader xrd = mydb.GetdataReader("select * from article where leibie='" + EscapeSql(DropDownList1.SelectedItem.Text.ToString()) + "' and id between " + int.Parse(TextBox2.Text) + " and " + int.Parse(TextBox3.Text));
             string leixing, xxu;
             leixing = "<a href=/jiazheng/" + DropDownList1.SelectedValue.ToString() + "-1.htm>" + DropDownList1.SelectedItem.Text + "</a>";
-            while (sss.Read())
+            while (xrd.Read())
             {
                 xxu = BuildRelatedLinks();
-                scjtyfull(sss["id"].ToString(), sss["title"].ToString(), sss["ms"].ToString(), sss["neirong"].ToString(), xxu, leixing, sss["sj"].ToString(), sss["gjz"].ToString());
+                scjtyfull(xrd["id"].ToString(), xrd["title"].ToString(), xrd["ms"].ToString(), xrd["neirong"].ToString(), xxu, leixing, xrd["sj"].ToString(), xrd["gjz"].ToString());
                 xxu = "";
             }
-            sss.Close();
-            ss.close();
+            xrd.Close();
+            mydb.close();
             Response.Write("<script language='javascript'>alert('更新成功');</script>");
         }
     }

@@ -39,14 +39,14 @@ namespace jiazheng.admin
         /// </summary>
         protected void Button1_Click(object sender, EventArgs e)
         {
-            DataAccess jzjcE = new DataAccess();
+            DataAccess mydb = new DataAccess();
             // Only title, category, content, ms and gjz are inserted. The generator parses sj as a
             // date, so the database must fill sj for these articles to build.
-            if (jzjcE.ExecuteUpdate("insert into article(title,leibie,neirong,ms,gjz) values('" + EscapeSql(TextBox1.Text) + "','" + EscapeSql(DropDownList1.SelectedItem.Text) + "','" + EscapeSql(Editor1.Text) + "','" + EscapeSql(TextBox2.Text) + "','" + EscapeSql(TextBox3.Text) + "')") > 0)
+            if (mydb.ExecuteUpdate("insert into article(title,leibie,neirong,ms,gjz) values('" + EscapeSql(TextBox1.Text) + "','" + EscapeSql(DropDownList1.SelectedItem.Text) + "','" + EscapeSql(Editor1.Text) + "','" + EscapeSql(TextBox2.Text) + "','" + EscapeSql(TextBox3.Text) + "')") > 0)
             {
                 Response.Write("<script language='javascript'>alert('添加成功');window.location.href='xxfb.aspx';</script>");
             }
-            jzjcE.close();
+            mydb.close();
         }
     }
 }

@@ -24,15 +24,15 @@ namespace jiazheng.admin
             }
             else
             {
-                DataAccess flE = new DataAccess();
+                DataAccess mydb = new DataAccess();
                 int id;
                 // A non-numeric id skips the delete. Without a deleted row there is no alert or
                 // redirect.
-                if (int.TryParse(Request["id"], out id) && flE.ExecuteUpdate("delete from flls where id=" + id) > 0)
+                if (int.TryParse(Request["id"], out id) && mydb.ExecuteUpdate("delete from flls where id=" + id) > 0)
                 {
                     Response.Write("<script language='javascript'>alert('删除成功');window.location.href='flls.aspx';</script>");
                 }
-                flE.close();
+                mydb.close();
             }
         }
     }

@@ -61,8 +61,8 @@ namespace jiazheng
         public OleDbDataReader QueryUser(string str, string tt, string dd)
         {
             cmd = new OleDbCommand(str, Connection);
-            cmd.Parameters.Add("@aname", OleDbType.VarChar, 50).Value = tt.ToString().Trim();
-            cmd.Parameters.Add("@apwd", OleDbType.VarChar, 50).Value = dd.ToString().Trim();
+            cmd.Parameters.Add("@aname", OleDbType.VarChar, 50).Value = tt.Trim();
+            cmd.Parameters.Add("@apwd", OleDbType.VarChar, 50).Value = dd.Trim();
             OleDbDataReader objdatareader = cmd.ExecuteReader();
             return objdatareader;
         }

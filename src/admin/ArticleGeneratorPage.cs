@@ -99,7 +99,7 @@ namespace jiazheng.admin
             DataAccess mydb;
             mydb = new DataAccess();
             OleDbDataReader xgxxdr;
-            xgxxdr = mydb.GetdataReader("select top 10 * from article where leibie='" + EscapeSql(DropDownList1.SelectedItem.Text.ToString()) + "' order by rnd(id)");
+            xgxxdr = mydb.GetdataReader("select top 10 * from article where leibie='" + EscapeSql(DropDownList1.SelectedItem.Text) + "' order by rnd(id)");
             while (xgxxdr.Read())
             {
                 xgxxg = xgxxg + "<li><a href=" + xgxxdr["id"].ToString() + ".htm target=_blank>" + xgxxdr["title"].ToString() + "</a></li>";
@@ -116,8 +116,8 @@ namespace jiazheng.admin
             mydb = new DataAccess();
             OleDbDataReader cor;
             // A category with no rows gives 0, never an exception.
-            cor = mydb.GetdataReader("select count(*) as co from article where leibie='" + EscapeSql(DropDownList1.SelectedItem.Text.ToString()) + "'");
-            if (cor.Read() == true)
+            cor = mydb.GetdataReader("select count(*) as co from article where leibie='" + EscapeSql(DropDownList1.SelectedItem.Text) + "'");
+            if (cor.Read())
             {
                 co = int.Parse(cor["co"].ToString());
             }
@@ -139,12 +139,12 @@ namespace jiazheng.admin
             int xrfy;
             xrfy = GetCategoryCount();
             string qzwj;
-            qzwj = DropDownList1.SelectedValue.ToString();
+            qzwj = DropDownList1.SelectedValue;
             int pageCount;
             DataAccess mydb;
             DataSet ds;
             mydb = new DataAccess();
-            ds = mydb.getdateset("select * from article where leibie='" + EscapeSql(DropDownList1.SelectedItem.Text.ToString()) + "' order by id desc");
+            ds = mydb.getdateset("select * from article where leibie='" + EscapeSql(DropDownList1.SelectedItem.Text) + "' order by id desc");
             PagedDataSource pds = new PagedDataSource();
             pds.DataSource = ds.Tables[0].DefaultView;
             pds.AllowPaging = true;
@@ -176,7 +176,7 @@ namespace jiazheng.admin
                 string strfully;
 
                 // The pager placeholder is "$gjy" with no closing $.
-                strfully = strfullymbian.Replace("$lbxx$", DropDownList1.SelectedItem.Text.ToString());
+                strfully = strfullymbian.Replace("$lbxx$", DropDownList1.SelectedItem.Text);
                 strfully = strfully.Replace("$liblist$", liebiaolb);
                 if (pageCount == 1)
                 {
@@ -221,10 +221,10 @@ namespace jiazheng.admin
             DataAccess mydb;
             mydb = new DataAccess();
             OleDbDataReader xrd;
-            xrd = mydb.GetdataReader("select * from article where leibie='" + EscapeSql(DropDownList1.SelectedItem.Text.ToString()) + "' order by id desc");
+            xrd = mydb.GetdataReader("select * from article where leibie='" + EscapeSql(DropDownList1.SelectedItem.Text) + "' order by id desc");
             string leixing;
             string xxu;
-            leixing = "<a href=/jiazheng/" + DropDownList1.SelectedValue.ToString() + "-1.htm>" + DropDownList1.SelectedItem.Text + "</a>";
+            leixing = "<a href=/jiazheng/" + DropDownList1.SelectedValue + "-1.htm>" + DropDownList1.SelectedItem.Text + "</a>";
             while (xrd.Read())
             {
                 // The related list is fetched again for each article, so each page gets its own
@@ -286,7 +286,7 @@ namespace jiazheng.admin
         {
             if (str.Length > i)
             {
-                return (str.Substring(0, i)).ToString() + "...";
+                return str.Substring(0, i) + "...";
             }
             else
             {
@@ -331,9 +331,9 @@ namespace jiazheng.admin
             // clause.
             int sns = int.Parse(TextBox1.Text);
             DataAccess mydb = new DataAccess();
-            OleDbDataReader xrd = mydb.GetdataReader("select top " + sns + " * from article where leibie='" + EscapeSql(DropDownList1.SelectedItem.Text.ToString()) + "' order by id desc");
+            OleDbDataReader xrd = mydb.GetdataReader("select top " + sns + " * from article where leibie='" + EscapeSql(DropDownList1.SelectedItem.Text) + "' order by id desc");
             string leixing, xxu;
-            leixing = "<a href=/jiazheng/" + DropDownList1.SelectedValue.ToString() + "-1.htm>" + DropDownList1.SelectedItem.Text + "</a>";
+            leixing = "<a href=/jiazheng/" + DropDownList1.SelectedValue + "-1.htm>" + DropDownList1.SelectedItem.Text + "</a>";
             while (xrd.Read())
             {
                 xxu = BuildRelatedLinks();
@@ -350,9 +350,9 @@ namespace jiazheng.admin
             DataAccess mydb = new DataAccess();
             // BETWEEN includes both ends of the id range. Both bounds are parsed to int before
             // being concatenated.
-            OleDbDataReader xrd = mydb.GetdataReader("select * from article where leibie='" + EscapeSql(DropDownList1.SelectedItem.Text.ToString()) + "' and id between " + int.Parse(TextBox2.Text) + " and " + int.Parse(TextBox3.Text));
+            OleDbDataReader xrd = mydb.GetdataReader("select * from article where leibie='" + EscapeSql(DropDownList1.SelectedItem.Text) + "' and id between " + int.Parse(TextBox2.Text) + " and " + int.Parse(TextBox3.Text));
             string leixing, xxu;
-            leixing = "<a href=/jiazheng/" + DropDownList1.SelectedValue.ToString() + "-1.htm>" + DropDownList1.SelectedItem.Text + "</a>";
+            leixing = "<a href=/jiazheng/" + DropDownList1.SelectedValue + "-1.htm>" + DropDownList1.SelectedItem.Text + "</a>";
             while (xrd.Read())
             {
                 xxu = BuildRelatedLinks();

@@ -60,7 +60,7 @@ namespace jiazheng.admin
 
         protected void Button1_Click(object sender, EventArgs e)
         {
-            if (this.Page.IsValid == true)
+            if (this.Page.IsValid)
             {
                 string addurl = TextBox5.Text.Trim();
                 DataAccess mydb = new DataAccess();

@@ -57,7 +57,7 @@ namespace jiazheng.admin
         {
             string s = "";
             DataAccess mydb = new DataAccess();
-            OleDbDataReader dat = mydb.GetdataReader("select top 10 * from article where leibie=? order by rnd(id)", DropDownList1.SelectedItem.Text.ToString());
+            OleDbDataReader dat = mydb.GetdataReader("select top 10 * from article where leibie=? order by rnd(id)", DropDownList1.SelectedItem.Text);
             while (dat.Read())
             {
                 s = s + "<li><a href=" + dat["id"].ToString() + ".htm target=_blank>" + dat["title"].ToString() + "</a></li>";
@@ -71,7 +71,7 @@ namespace jiazheng.admin
         {
             string addurl = Request["id"].ToString();
             string xgxx = this.BuildRelatedLinks();
-            string lbxx = "<a href=/jiazheng/" + DropDownList1.SelectedValue.ToString() + "-1.htm>" + DropDownList1.SelectedItem.Text + "</a>";
+            string lbxx = "<a href=/jiazheng/" + DropDownList1.SelectedValue + "-1.htm>" + DropDownList1.SelectedItem.Text + "</a>";
             DataAccess mydb = new DataAccess();
             int j = mydb.ExecuteUpdate("update article set title=?,leibie=?,neirong=?,ms=?,gjz=? where id=" + Convert.ToInt32(Request["id"]), TextBox1.Text, DropDownList1.SelectedItem.Text, Editor1.Text, TextBox2.Text, TextBox3.Text);
 
@@ -88,7 +88,7 @@ namespace jiazheng.admin
                 tihuan = tihuan.Replace("$gjz$", TextBox3.Text);
                 tihuan = tihuan.Replace("$lbxx$", lbxx);
                 tihuan = tihuan.Replace("$sj$", this.ViewState["sj"].ToString());
-                tihuan = tihuan.Replace("$neirong$", Editor1.Text.ToString());
+                tihuan = tihuan.Replace("$neirong$", Editor1.Text);
                 tihuan = tihuan.Replace("$xgxx$", xgxx);
                 string xuanzeaddress = addurl + ".htm";
                 StreamWriter outputStream = new StreamWriter(address + xuanzeaddress, false, code);

@@ -48,23 +48,20 @@ namespace jiazheng
         {
             cmd = new OleDbCommand(str, Connection);
 
-            OleDbDataReader objdatareader = cmd.ExecuteReader();
-            return objdatareader;
+            return cmd.ExecuteReader();
         }
         public OleDbDataReader GetdataReader(string str, params object[] values)
         {
             cmd = new OleDbCommand(str, Connection);
             addparameters(values);
-            OleDbDataReader objdatareader = cmd.ExecuteReader();
-            return objdatareader;
+            return cmd.ExecuteReader();
         }
-        public OleDbDataReader QueryUser(string str, string tt, string dd)
+        public OleDbDataReader QueryUser(string str, string name, string pwd)
         {
             cmd = new OleDbCommand(str, Connection);
-            cmd.Parameters.Add("@aname", OleDbType.VarChar, 50).Value = tt.Trim();
-            cmd.Parameters.Add("@apwd", OleDbType.VarChar, 50).Value = dd.Trim();
-            OleDbDataReader objdatareader = cmd.ExecuteReader();
-            return objdatareader;
+            cmd.Parameters.Add("@aname", OleDbType.VarChar, 50).Value = name.Trim();
+            cmd.Parameters.Add("@apwd", OleDbType.VarChar, 50).Value = pwd.Trim();
+            return cmd.ExecuteReader();
         }
 
 

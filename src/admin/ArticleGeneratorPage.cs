@@ -231,7 +231,6 @@ namespace jiazheng.admin
                 // query result.
                 xxu = BuildRelatedLinks();
                 scjtyfull(xrd["id"].ToString(), xrd["title"].ToString(), xrd["ms"].ToString(), xrd["neirong"].ToString(), xxu, leixing, xrd["sj"].ToString(), xrd["gjz"].ToString());
-                xxu = "";
             }
             xrd.Close();
             mydb.close();
@@ -319,9 +318,6 @@ namespace jiazheng.admin
             write.Flush();
             write.Close();
 
-            zxl = "";
-            zzxx = "";
-            flxxl = "";
             Response.Write("<script language='javascript'>alert('生成成功');</script>");
         }
 
@@ -338,7 +334,6 @@ namespace jiazheng.admin
             {
                 xxu = BuildRelatedLinks();
                 scjtyfull(xrd["id"].ToString(), xrd["title"].ToString(), xrd["ms"].ToString(), xrd["neirong"].ToString(), xxu, leixing, xrd["sj"].ToString(), xrd["gjz"].ToString());
-                xxu = "";
             }
             xrd.Close();
             mydb.close();
@@ -357,7 +352,6 @@ namespace jiazheng.admin
             {
                 xxu = BuildRelatedLinks();
                 scjtyfull(xrd["id"].ToString(), xrd["title"].ToString(), xrd["ms"].ToString(), xrd["neirong"].ToString(), xxu, leixing, xrd["sj"].ToString(), xrd["gjz"].ToString());
-                xxu = "";
             }
             xrd.Close();
             mydb.close();

@@ -45,9 +45,8 @@ namespace jiazheng.admin
             StreamReader fl = new StreamReader(path, code);
             string outTxt = fl.ReadToEnd();
             fl.Close();
-            string fl2 = TextBox2.Text;
             StreamWriter flw = new StreamWriter(path, false, code);
-            flw.Write(fl2);
+            flw.Write(TextBox2.Text);
             flw.Flush();
             flw.Close();
             Response.Write("<script language='javascript'>alert('更新成功');window.location.href='wjxg.aspx';</script>");

@@ -84,7 +84,7 @@ namespace jiazheng
                 cmd.Parameters.AddWithValue("?", value ?? DBNull.Value);
             }
         }
-        public DataSet getdateset(string str)
+        public DataSet getdataset(string str)
         {
             OleDbDataAdapter dt = new OleDbDataAdapter(str, Connection);
             DataSet ds = new DataSet();

@@ -144,7 +144,7 @@ namespace jiazheng.admin
             DataAccess mydb;
             DataSet ds;
             mydb = new DataAccess();
-            ds = mydb.getdateset("select * from article where leibie='" + EscapeSql(DropDownList1.SelectedItem.Text) + "' order by id desc");
+            ds = mydb.getdataset("select * from article where leibie='" + EscapeSql(DropDownList1.SelectedItem.Text) + "' order by id desc");
             PagedDataSource pds = new PagedDataSource();
             pds.DataSource = ds.Tables[0].DefaultView;
             pds.AllowPaging = true;

@@ -39,7 +39,7 @@ namespace jiazheng.admin
         private void show()
         {
             DataAccess mydb = new DataAccess();
-            DataSet ds = mydb.getdateset("select * from dxx");
+            DataSet ds = mydb.getdataset("select * from dxx");
             DataList1.DataSource = ds;
             DataList1.DataBind();
             mydb.close();

@@ -90,7 +90,8 @@ namespace jiazheng.admin
 
         /// <summary>
         /// Returns the related links of a detail page: up to 10 random articles of the selected
-        /// category. Each href is a bare id.htm because detail pages live in the same jiazheng folder.
+        /// category. Each href is a bare id.htm because detail pages live in the same jiazheng
+        /// folder.
         /// </summary>
         public string BuildRelatedLinks()
         {
